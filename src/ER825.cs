@@ -128,6 +128,19 @@ namespace ER825Normalisation {
             SP.DataReceived += new SerialDataReceivedEventHandler(SP_DataReceived);
             SP.Open();
 
+            // Mono never raises DataReceived: poll for waiting data instead, until the port fails.
+            if (Type.GetType("Mono.Runtime") != null) {
+                new System.Threading.Thread(() => {
+                    try {
+                        while (SP.IsOpen) {
+                            if (SP.BytesToRead > 0)
+                                SP_DataReceived(SP, null);
+                            System.Threading.Thread.Sleep(10);
+                        }
+                    } catch (System.IO.IOException) { }
+                }) { IsBackground = true }.Start();
+            }
+
             // toggle escape
             Send("\x1B");
         }

@@ -23,23 +23,29 @@ namespace ER825Normalisation.Tests
         /// </summary>
         public App(string port)
         {
+            Before = Application.OpenForms.Cast<Form>().ToArray();
             UI = new Thread(() => typeof(Form1).Assembly.EntryPoint.Invoke(null, null));
             UI.SetApartmentState(ApartmentState.STA);
             UI.Start();
             var ds = Wait(() => Open<DeviceSelect>());
             Form = Open<Form1>();
             Table = (DataGridView)Form.Controls.Find("dgvTable", true)[0];
-            On(ds, () =>
+            On(ds, (Action)(() =>
             {
                 if (port != null)
                     ds.Controls["cbPort"].Text = port;
                 ((Button)ds.Controls[port != null ? "bnOK" : "bnCancel"]).PerformClick();
-            });
+            }));
         }
 
-        static T Open<T>() where T : Form
+        readonly Form[] Before;
+
+        /// <summary>
+        /// A window of this run of the program.
+        /// </summary>
+        T Open<T>() where T : Form
         {
-            return Application.OpenForms.OfType<T>().FirstOrDefault();
+            return Application.OpenForms.OfType<T>().FirstOrDefault(f => !Before.Contains(f));
         }
 
         /// <summary>
@@ -58,16 +64,19 @@ namespace ER825Normalisation.Tests
         }
 
         /// <summary>
-        /// Run on the UI thread.
+        /// Run on the UI thread, failing rather than waiting for ever when it has ended.
         /// </summary>
         public T On<T>(Func<T> f)
         {
-            return (T)Form.Invoke(f);
+            return (T)On(Form, f);
         }
 
-        public void On(Control c, Action a)
+        public object On(Control c, Delegate d)
         {
-            c.Invoke(a);
+            var r = c.BeginInvoke(d);
+            if (!r.AsyncWaitHandle.WaitOne(10000))
+                throw new TimeoutException();
+            return c.EndInvoke(r);
         }
 
         /// <summary>
@@ -84,7 +93,7 @@ namespace ER825Normalisation.Tests
         /// </summary>
         public void Close()
         {
-            On(Form, () => ((Button)Form.Controls.Find("bnClose", true)[0]).PerformClick());
+            On(Form, (Action)((Button)Form.Controls.Find("bnClose", true)[0]).PerformClick);
             Assert.True(UI.Join(10000));
         }
     }

@@ -101,7 +101,7 @@ namespace ER825Normalisation
             this.pnlTemp.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
             this.pnlTemp.Controls.Add(this.txtTemperature);
             this.pnlTemp.Controls.Add(this.label6);
-            this.pnlTemp.Location = new System.Drawing.Point(-384, 98);
+            this.pnlTemp.Location = new System.Drawing.Point(260, 5);
             this.pnlTemp.Name = "pnlTemp";
             this.pnlTemp.Size = new System.Drawing.Size(112, 16);
             this.pnlTemp.TabIndex = 4;
@@ -358,6 +358,7 @@ namespace ER825Normalisation
             // 
             this.panel1.AutoSize = true;
             this.panel1.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
+            this.panel1.Controls.Add(this.pnlTemp);
             this.panel1.Controls.Add(this.bnLoad);
             this.panel1.Controls.Add(this.bnSave);
             this.panel1.Controls.Add(this.bnClose);
@@ -375,7 +376,6 @@ namespace ER825Normalisation
             this.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             this.ClientSize = new System.Drawing.Size(874, 126);
             this.Controls.Add(this.tableLayoutPanel1);
-            this.Controls.Add(this.pnlTemp);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.Name = "Form1";
             this.Text = "ER815 and ER825 Normalisation";
