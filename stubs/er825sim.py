@@ -77,6 +77,10 @@ class ER825:
                 raise ValueError
             self.chans[n].offset = float(w[4])
             return []
+        if w == ["set", "offset", "auto"]:
+            for c in self.chans:
+                c.offset = c.raw / FULL_SCALE * 100.0
+            return [self.offset_line(n) for n in range(len(self.chans))]
         if w[0] == "norm":
             return self.norm(w[1:])
         raise ValueError
@@ -89,7 +93,7 @@ class ER825:
         return n
 
     def norm(self, w):
-        """norm [channel N ]e1|e2 [SIGMA], norm [channel N ]k1k2"""
+        """norm [channel N ]e1|e2 [SIGMA], k1k2 [K1 K2], save, load"""
         if w[0] == "channel":
             n = self.channel(w[1])
             if self.chans[n].head == "None":
@@ -104,8 +108,19 @@ class ER825:
                 for n in chans:
                     self.chans[n].work[key] = (self.chans[n].reading(), float(w[1]))
             return [self.e_line(n, key) for n in chans]
-        if what == "k1k2" and len(w) == 1:
+        if what == "k1k2" and len(w) in (1, 3):
+            if len(w) == 3:
+                for n in chans:
+                    self.chans[n].work.update(K1=float(w[1]), K2=float(w[2]))
             return [self.k_line(n) for n in chans]
+        if w == ["save"]:
+            for n in chans:
+                self.chans[n].saved = dict(self.chans[n].work)
+            return ["Norm Channel %d Normalisation saved" % (n + 1) for n in chans]
+        if w == ["load"]:
+            for n in chans:
+                self.chans[n].work = dict(self.chans[n].saved)
+            return sum(([self.e_line(n, "E1"), self.e_line(n, "E2"), self.k_line(n)] for n in chans), [])
         raise ValueError
 
     def e_line(self, n, key):

@@ -89,11 +89,28 @@ namespace ER825Normalisation.Tests
         }
 
         /// <summary>
+        /// Click a button of the window.
+        /// </summary>
+        public void Click(string button)
+        {
+            On(Form, (Action)((Button)Form.Controls.Find(button, true)[0]).PerformClick);
+        }
+
+        /// <summary>
+        /// Wait for a message box of the program, and close it.
+        /// </summary>
+        public void CloseMessageBox()
+        {
+            var box = Wait(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != Form && f.Text == Form.Text));
+            On(box, (Action)box.Close);
+        }
+
+        /// <summary>
         /// Close the window as the Close button does and wait for the program to end.
         /// </summary>
         public void Close()
         {
-            On(Form, (Action)((Button)Form.Controls.Find("bnClose", true)[0]).PerformClick);
+            Click("bnClose");
             Assert.True(UI.Join(10000));
         }
     }

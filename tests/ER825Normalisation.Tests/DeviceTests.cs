@@ -43,8 +43,7 @@ namespace ER825Normalisation.Tests
             using (var sim = new Sim("--version 31"))
             {
                 var app = new App(sim.Port);
-                var box = App.Wait(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != app.Form && f.Text == app.Form.Text));
-                app.On(box, (MethodInvoker)box.Close);
+                app.CloseMessageBox();
                 App.Wait(() => !app.On(() => app.Form.Enabled));
                 app.On(app.Form, (MethodInvoker)Application.ExitThread);
                 Assert.True(app.UI.Join(10000));

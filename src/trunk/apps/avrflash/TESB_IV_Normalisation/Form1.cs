@@ -527,6 +527,7 @@ namespace ER825Normalisation
                     if (!ChanSelected(ch))
                         Dev.SetOffset(ch + 1, origvals[ch]);
                 }
+                Dev.GetOffset();
             }
             tmrReadings.Start();
         }
@@ -547,6 +548,7 @@ namespace ER825Normalisation
             {
                 Dev.SetOffset(ch + 1, 0.0);
             }
+            Dev.GetOffset();
         }
 
         private void bnExtraZeroActions_Click(object sender, EventArgs e)
