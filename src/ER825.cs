@@ -253,7 +253,7 @@ namespace ER825Normalisation {
             if (ExpectReadings && Reading != null) {
                 if (Array.TrueForAll(split, x => {
                     double v; 
-                    return double.TryParse(x, out v);
+                    return double.TryParse(x, NumberStyles.Any, CultureInfo.InvariantCulture, out v);
                 } )) 
                 {
                     ProcessReadings(split);
@@ -275,7 +275,7 @@ namespace ER825Normalisation {
 
             int ch;
             double v;
-            if (int.TryParse(split[2], out ch) && double.TryParse(split[4], out v)) {
+            if (int.TryParse(split[2], out ch) && double.TryParse(split[4], NumberStyles.Any, CultureInfo.InvariantCulture, out v)) {
                 OffsetReceived(ch - 1, v);
             }
         }
@@ -284,7 +284,7 @@ namespace ER825Normalisation {
             int ch = 0;
             double d;
             foreach(var x in split) {
-                if (double.TryParse(x, out d)) {
+                if (double.TryParse(x, NumberStyles.Any, CultureInfo.InvariantCulture, out d)) {
                     Reading(ch, d);
                 } else {
                     Reading(ch, double.NaN);
@@ -298,7 +298,7 @@ namespace ER825Normalisation {
             for (int i = 2; i < split.Length; i++) {
                 double v;
                 var s = split[i];
-                if (double.TryParse(s, out v)) {
+                if (double.TryParse(s, NumberStyles.Any, CultureInfo.InvariantCulture, out v)) {
                     RawReading(i - 2, v);
                 } else {
                     RawReading(i - 2, double.NaN);
@@ -419,7 +419,7 @@ namespace ER825Normalisation {
         /// <param name="ch1">Channel one based.</param>
         /// <param name="percent">Percent.</param>
         public void SetOffset(int ch1, double percent) {
-            Send("set channel " + ch1 + " offset " + percent);
+            Send("set channel " + ch1 + " offset " + percent.ToString(CultureInfo.InvariantCulture));
         }
 
         private string Chan(int ch0) {

@@ -1,6 +1,7 @@
 using System.Collections.Concurrent;
 using System.Globalization;
 using System.Linq;
+using System.Threading;
 using Xunit;
 
 namespace ER825Normalisation.Tests
@@ -9,6 +10,21 @@ namespace ER825Normalisation.Tests
     {
         [Fact]
         public void EachLineFormOfTheDeviceReachesItsDelegate()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            CultureInfo.DefaultThreadCurrentCulture = Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");    // a decimal comma
+            try
+            {
+                LineForms();
+            }
+            finally
+            {
+                CultureInfo.DefaultThreadCurrentCulture = null;
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        static void LineForms()
         {
             using (var sim = new Sim())
             {
@@ -30,6 +46,7 @@ namespace ER825Normalisation.Tests
                 dev.SetE(0, 1, 10);
                 dev.GetE1();
                 dev.GetK1K2();
+                dev.SetOffset(1, 12.5);
                 dev.GetOffset();
                 dev.Info();
                 dev.R();
@@ -41,9 +58,9 @@ namespace ER825Normalisation.Tests
                     "E 0 1 1 10",
                     "E 0 1 1 10", "E 1 1 NaN NaN", "E 3 1 NaN NaN",
                     "K 0 2 0", "K 1 3 0.01", "K 3 5 0.03",
-                    "offset 0 0", "offset 1 0", "offset 2 0", "offset 3 0",
-                    "raw 0 1", "raw 1 1.5", "raw 2 2", "raw 3 2.5",
-                    "reading 0 2", "reading 1 4.5685", "reading 2 0", "reading 3 13.5135",
+                    "offset 0 12.5", "offset 1 0", "offset 2 0", "offset 3 0",
+                    "raw 0 0.375", "raw 1 1.5", "raw 2 2", "raw 3 2.5",
+                    "reading 0 0.75", "reading 1 4.5685", "reading 2 0", "reading 3 13.5135",
                     "reading 4 0", "reading 5 0", "reading 6 0", "reading 7 0", "reading 8 23.5",
                     "ERROR norm calc channel 1",
                 };
