@@ -41,6 +41,9 @@ namespace ER825Normalisation.Tests
                 app["colE2cond", 0] = "100";
                 Assert.Equal("8.8889", app["colK1", 0]);
                 Assert.Equal("0.1111", app["colK2", 0]);
+                app.Click("bnApply");
+                App.Wait(() => app["colCalculated", 0] == "99.9876");
+                Assert.Equal("1.0000", app["colE1V", 0]);    // the device's K1/K2 keep the points they came from
 
                 app["colK2", 0] = "0.2";
                 Assert.Equal("", app["colE1V", 0]);
@@ -141,14 +144,16 @@ namespace ER825Normalisation.Tests
             {
                 var app = Connect(sim);
                 Tick(app, 1, false);
+                sim.Type("raw 1 1.23456");
+                App.Wait(() => app["colRaw", 0] == "1.2346");
                 app.Click("bnZero");
-                App.Wait(() => app["colRaw", 0] == "0.0000" && app["colRaw", 3] == "0.0000");
-                App.Wait(() => app["colOffset", 0] == "20.00" && app["colOffset", 1] == "0.00");
+                App.Wait(() => app["colRaw", 0] == "0.0000" && app["colRaw", 3] == "0.0000");    // the device's offset, not one rounded to the two decimals shown
+                App.Wait(() => app["colOffset", 0] == "24.69" && app["colOffset", 1] == "0.00");
                 Assert.Equal("1.5000", app["colRaw", 1]);
 
                 var remove = (ToolStripMenuItem)typeof(Form1).GetField("removeZeroToolStripMenuItem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(app.Form);
                 app.On(app.Form, (System.Action)remove.PerformClick);
-                App.Wait(() => app["colOffset", 0] == "0.00" && app["colRaw", 0] == "1.0000");
+                App.Wait(() => app["colOffset", 0] == "0.00" && app["colRaw", 0] == "1.2346");
                 app.Close();
             }
         }

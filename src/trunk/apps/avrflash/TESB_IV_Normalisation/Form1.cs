@@ -191,8 +191,10 @@ namespace ER825Normalisation
             {
                 Chans[ch].K1 = k1;
                 Chans[ch].K2 = k2;
+                IgnoreChanges = true;
                 dgvTable[colK1.Index, ch].Value = k1.ToString("F4");
                 dgvTable[colK2.Index, ch].Value = k2.ToString("F4");
+                IgnoreChanges = false;
             }));
         }
 
@@ -201,7 +203,9 @@ namespace ER825Normalisation
             this.BeginInvoke((MethodInvoker)(() =>
             {
                 Chans[ch].Offset = percent;
+                IgnoreChanges = true;
                 dgvTable.Rows[ch].Cells[colOffset.Index].Value = percent.ToString("F2");
+                IgnoreChanges = false;
                 if (ZP != null)
                 {
                     if (ZeroingWaitFor == ch)
