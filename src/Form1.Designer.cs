@@ -84,7 +84,7 @@ namespace ER825Normalisation
             // 
             this.tmrReadings.Enabled = true;
             this.tmrReadings.Interval = 1000;
-            this.tmrReadings.Tick += new System.EventHandler(this.timer1_Tick);
+            this.tmrReadings.Tick += new System.EventHandler(this.tmrReadings_Tick);
             // 
             // bnLoad
             // 

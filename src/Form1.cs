@@ -286,7 +286,7 @@ namespace ER825Normalisation
             }));
         }
 
-        private void timer1_Tick(object sender, EventArgs e)
+        private void tmrReadings_Tick(object sender, EventArgs e)
         {
             if (Dev == null) return;
             Dev.Info();
