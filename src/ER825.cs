@@ -297,8 +297,7 @@ namespace ER825Normalisation {
         private void ProcessRawV(string[] split) {
             for (int i = 2; i < split.Length; i++) {
                 double v;
-                var s = split[i];
-                if (double.TryParse(s, NumberStyles.Any, CultureInfo.InvariantCulture, out v)) {
+                if (double.TryParse(split[i], NumberStyles.Any, CultureInfo.InvariantCulture, out v)) {
                     RawReading(i - 2, v);
                 } else {
                     RawReading(i - 2, double.NaN);
@@ -347,8 +346,7 @@ namespace ER825Normalisation {
         private void HeadInfo(string[] split) {
             // Channel 1 2 3 4
             if (split[0] == "Channel" && ChannelCount != null) {
-                int n = split.Length - 1;
-                ChannelCount(n);
+                ChannelCount(split.Length - 1);
                 return;
             }
 

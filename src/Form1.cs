@@ -37,8 +37,7 @@ namespace ER825Normalisation
             DeviceSelect ds = new DeviceSelect(true, false);
             if (ds.NeedToShowDialog)
             {
-                DialogResult res = ds.ShowDialog();
-                if (res != DialogResult.OK)
+                if (ds.ShowDialog() != DialogResult.OK)
                 {
                     Close();
                     return;
@@ -358,8 +357,7 @@ namespace ER825Normalisation
         double CalcSigma(int ch, double x)
         {
             if (Chans[ch].K1 == 0) return double.NaN;
-            double sigma = Chans[ch].K1 * x / (1.0 - Chans[ch].K2 * x);
-            return sigma;
+            return Chans[ch].K1 * x / (1.0 - Chans[ch].K2 * x);
         }
 
         private void dgvTable_CellValueChanged(object sender, DataGridViewCellEventArgs e)
@@ -447,8 +445,7 @@ namespace ER825Normalisation
 
 
                 var k2 = (y1 * x2 - y2 * x1) / (x1 * x2 * (y1 - y2));
-                var temp = x1 / (1.0 - k2 * x1);
-                var k1 = y1 / temp;
+                var k1 = y1 / (x1 / (1.0 - k2 * x1));
                 IgnoreChanges = true;
                 dgvTable[colK1.Index, tableRow].Value = k1.ToString("F4");
                 dgvTable[colK2.Index, tableRow].Value = k2.ToString("F4");
