@@ -324,11 +324,11 @@ namespace ER825Normalisation {
              * Channel 1 E1 not valid
              */
             int ch;
-            int w = split[3] == "E1" ? 1 : 2;
+            int whichE = split[3] == "E1" ? 1 : 2;
 
             if (split[4] == "not" && split[5] == "valid") {
                 if (E1E2 != null && int.TryParse(split[2], out ch)) {
-                    E1E2(ch - 1, w, double.NaN, double.NaN);
+                    E1E2(ch - 1, whichE, double.NaN, double.NaN);
                 }
                 return;
             }
@@ -339,7 +339,7 @@ namespace ER825Normalisation {
                 && int.TryParse(split[2], out ch)
                 && double.TryParse(split[5], NumberStyles.Any, CultureInfo.InvariantCulture, out EE)
                 && double.TryParse(split[8], NumberStyles.Any, CultureInfo.InvariantCulture, out SS)) {
-                E1E2(ch - 1, w, EE, SS);
+                E1E2(ch - 1, whichE, EE, SS);
             }
         }
 

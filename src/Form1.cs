@@ -82,15 +82,15 @@ namespace ER825Normalisation
             set
             {
                 _Offline = value;
-                bool x = !Offline;
-                bnLoad.Visible = x;
-                bnSave.Visible = x;
-                panel2.Visible = x;
-                colHeadType.Visible = x;
-                colOffset.Visible = x;
-                colRaw.Visible = x;
-                colCalculated.Visible = x;
-                colUpdate.Visible = x;
+                bool online = !Offline;
+                bnLoad.Visible = online;
+                bnSave.Visible = online;
+                panel2.Visible = online;
+                colHeadType.Visible = online;
+                colOffset.Visible = online;
+                colRaw.Visible = online;
+                colCalculated.Visible = online;
+                colUpdate.Visible = online;
             }
         }
 
